@@ -142,8 +142,8 @@ public int SaveData(DataSet arg_set)
             {
                 arg_set.Tables[0].Rows[0]["Bill_No"] = Op.GetBillNo("OT");
             }
-            v_result = Op.Save(arg_set.Tables[0], "Otherfee_m", "Ot");
-            v_result += Op.Save(arg_set.Tables[1], "Otherfee_d", "Od");           
+            v_result = Op.Save(arg_set.Tables[0], "Otherfee_m", "OtherfeeID");
+            v_result += Op.Save(arg_set.Tables[1], "Otherfee_d", "SubTableId");           
             if (v_result.Length > 0)
             {
                 result = Op.ExcStr(v_result);

@@ -1,0 +1,8 @@
+using System;
+
+namespace MyControls
+{
+    public class UpDownButtonPaintEventArgs : EventArgs
+    {
+    }
+}
