@@ -51,7 +51,7 @@ namespace MyControls
             using (SolidBrush b = new SolidBrush(Color.Black))
             {
                 // The row header shows the 1-based position in the grid, not the Order value.
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font,
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(), (e.InheritedRowStyle.Font ?? MainList.Font),
                     b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
             }
         }

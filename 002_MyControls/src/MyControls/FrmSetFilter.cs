@@ -530,7 +530,7 @@ namespace MyControls
 			using (SolidBrush br = new SolidBrush(Color.Black))
 			{
 				// Draws the 1-based row number in the row header.
-				e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, br, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
+				e.Graphics.DrawString((e.RowIndex + 1).ToString(), (e.InheritedRowStyle.Font ?? MainList.Font), br, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
 			}
 		}
         private void Btn_Close_Click(object sender, EventArgs e)

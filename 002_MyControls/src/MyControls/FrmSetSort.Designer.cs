@@ -115,7 +115,7 @@ namespace MyControls
             this.selec.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.None;
             this.selec.DataPropertyName = "selec";
             this.selec.FalseValue = "0";
-            this.selec.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.selec.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.selec.HeaderText = "选择";
             this.selec.Name = "selec";
             this.selec.TrueValue = "1";
@@ -138,7 +138,7 @@ namespace MyControls
             this.Asc.DataPropertyName = "Type";
             this.Asc.FalseValue = "0";
             this.Asc.FillWeight = 40F;
-            this.Asc.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.Asc.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Asc.HeaderText = "降序";
             this.Asc.Name = "Type";
             this.Asc.Resizable = DataGridViewTriState.True;

@@ -137,7 +137,7 @@ namespace MyControls
             using (SolidBrush B = new SolidBrush(Color.Black))
             {
                 // Draws a 1-based row number in the row header.
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, B, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(), (e.InheritedRowStyle.Font ?? MainList.Font), B, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
             }
         }
 

@@ -17,9 +17,11 @@ namespace MyControls
         {
             MyView = argView;
             TxtFind = new TextBox();
+            TxtFind.Name = "TxtFind";
             TxtFind.Location = new Point(12, 12);
             TxtFind.Size = new Size(200, 21);
             Btn_Find = new MyButton();
+            Btn_Find.Name = "Btn_Find";
             Btn_Find.Location = new Point(220, 10);
             Btn_Find.Size = new Size(75, 24);
             Btn_Find.Text = "查找下一个";

@@ -179,14 +179,13 @@ namespace MyControls
         {
             try
             {
-                // The file is read with ReadXml, so it holds XML despite the .CSV name. The path
-                // is keyed by form name and grid name, so two grids must not share a name on one
-                // form. A grid not yet on a form, or a missing or malformed file, ends in the
-                // empty catch and leaves the columns unchanged.
-                string strPath = System.Windows.Forms.Application.StartupPath + "\\COL\\" + this.FindForm().Name + "\\" + this.Name + ".CSV";
+                // Reads the file that FrmSetCol saves, keyed by form name and grid name, so two
+                // grids must not share a name on one form. A grid not yet on a form, or a missing
+                // or malformed file, ends in the empty catch and leaves the columns unchanged.
+                string strPath = System.Windows.Forms.Application.StartupPath + "\\UsrSetting\\" + this.FindForm().Name + this.Name + ".set";
                 if (System.IO.File.Exists(strPath))
                 {
-                    DataTable dtab = new DataTable("Col");
+                    DataTable dtab = new DataTable("SetCol");
                     dtab.ReadXml(strPath);
                     string strColname = "";
                     int IntDis = 0, IntVisi = 0;
@@ -199,7 +198,7 @@ namespace MyControls
                         drow = dtab.Select("ColName='" + strColname.Replace("'", "''") + "'");
                         if (drow.Length > 0)
                         {
-                            IntVisi = int.Parse(drow[0]["Visi"].ToString());
+                            IntVisi = int.Parse(drow[0]["ColVisible"].ToString());
                             // Only 0 hides the column; any other number shows it.
                             if (IntVisi == 0)
                             {
@@ -209,7 +208,7 @@ namespace MyControls
                             {
                                 dc.Visible = true;
                             }
-                            IntDis = int.Parse(drow[0]["DisIndex"].ToString());
+                            IntDis = int.Parse(drow[0]["Order"].ToString());
                             // Display indexes are set one column at a time in collection order, so
                             // each assignment can shift columns set earlier. Columns absent from
                             // the file keep their current settings.
@@ -382,8 +381,9 @@ namespace MyControls
                 using (SolidBrush b = new SolidBrush(Color.Black))
                 {
                     // The number is RowIndex + 1, so the first row shows 1. It is drawn 10 px
-                    // right and 6 px down from the row's top-left corner.
-                    e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
+                    // right and 6 px down from the row's top-left corner. Under Mono the row style
+                    // carries no font, and the grid's font is used.
+                    e.Graphics.DrawString((e.RowIndex + 1).ToString(), (e.InheritedRowStyle.Font ?? this.Font), b, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 6);
                 }
             }
             base.OnRowPostPaint(e);
@@ -429,28 +429,29 @@ namespace MyControls
             string SortWhere = "";
             if (this.isSort)
             {
-                string strPath = System.Windows.Forms.Application.StartupPath + "\\SORT\\" + this.FindForm().Name + "\\" + this.Name + ".CSV";
+                // Reads the file that FrmSetSort saves.
+                string strPath = System.Windows.Forms.Application.StartupPath + "\\AutoSetup\\GridView\\" + this.FindForm().Name + this.Name + ".xml";
                 if (System.IO.File.Exists(strPath))
                 {
-                    DataTable dtab1 = new DataTable("Sort");
+                    DataTable dtab1 = new DataTable("SortData");
                     dtab1.ReadXml(strPath);
-                    dtab1.DefaultView.Sort = "DisIndex";
-                    // Only rows with IsOpen=1 are used, ordered by DisIndex. IsPlx "0" means
+                    dtab1.DefaultView.Sort = "Order";
+                    // Only chosen rows (selec=1) are used, ordered by Order. Type "1" means
                     // descending; any other value means ascending.
-                    DataRow[] drow = dtab1.Select("IsOpen=1", "DisIndex");
+                    DataRow[] drow = dtab1.Select("selec=1", "Order");
                     if (drow.Length > 0)
                     {
                         string plx;
                         foreach (DataRow drw in drow)
                         {
-                            plx = drw["IsPlx"].ToString();
-                            if (plx == "0")
+                            plx = drw["Type"].ToString();
+                            if (plx == "1")
                             {
-                                plx = "Desc";
+                                plx = " Desc";
                             }
                             else
                             {
-                                plx = "Asc";
+                                plx = " Asc";
                             }
                             if (SortWhere == "")
                             {
@@ -463,7 +464,7 @@ namespace MyControls
                         }
                     }
                     // The result is empty when IsSort is off, the file is missing, or no row is
-                    // open. Otherwise it begins with " order by ".
+                    // chosen. Otherwise it begins with " order by ".
                     if (SortWhere.Length > 0)
                     {
                         SortWhere = " order by " + SortWhere;

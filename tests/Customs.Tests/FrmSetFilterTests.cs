@@ -1,0 +1,77 @@
+using System.IO;
+using System.Windows.Forms;
+using MyControls;
+using Xunit;
+
+namespace Customs.Tests
+{
+    public class FrmSetFilterTests : GridTest
+    {
+        private FrmSetFilter ShowFilter()
+        {
+            FrmSetFilter v_form = new FrmSetFilter(Grid, true);
+            v_form.Show();
+            Application.DoEvents();
+            return v_form;
+        }
+
+        [Fact]
+        public void FilterMode_AppliesPickedConditionsAndSavesThemForTheNextDialog()
+        {
+            FrmSetFilter v_form = ShowFilter();
+            Click(v_form, "Btn_Add");
+            Pick(v_form.MainList, "ColText", 0, "数", 0);
+            Pick(v_form.MainList, "OperateText", 0, "", 1);
+            Pick(v_form.MainList, "Value", 0, "", 0);
+            Click(v_form, "Btn_Add");
+            Pick(v_form.MainList, "ColText", 1, "名", 0);
+            Pick(v_form.MainList, "OperateText", 1, "包", 0);
+            Pick(v_form.MainList, "Value", 1, "a", 0);
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal("Qty>5 and Name like '%a%'", Table.DefaultView.RowFilter);
+            Assert.Equal(1, Grid.Rows.Count);
+            Assert.Equal(DialogResult.OK, v_form.DialogResult);
+            FrmSetFilter v_next = ShowFilter();
+            Assert.Equal(2, v_next.MainList.Rows.Count);
+            Assert.Equal("Name", v_next.MainList["ColName", 1].Value);
+            Assert.Equal(" like ", v_next.MainList["OperateName", 1].Value);
+        }
+
+        [Fact]
+        public void FilterMode_RefusesABadNumber()
+        {
+            FrmSetFilter v_form = ShowFilter();
+            Click(v_form, "Btn_Add");
+            Pick(v_form.MainList, "ColText", 0, "数", 0);
+            v_form.MainList.CurrentCell = v_form.MainList["Value", 0];
+            ((DataWindow)v_form.MainList.EditingControl).Text = "five";
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal(new[] { "提示" }, Messages);
+            Assert.Equal("", Table.DefaultView.RowFilter);
+            Assert.True(v_form.Visible);
+            Assert.Empty(Directory.GetFiles(Application.StartupPath, "*FilterComObj.xml", SearchOption.AllDirectories));
+        }
+
+        [Fact]
+        public void ReturnWhere_GivesTheQueryClauseOnOk()
+        {
+            OnNextTick = () =>
+            {
+                FrmSetFilter v_form = Open<FrmSetFilter>();
+                Click(v_form, "Btn_Add");
+                Pick(v_form.MainList, "ColText", 0, "编", 0);
+                Pick(v_form.MainList, "OperateText", 0, "不等", 0);
+                v_form.MainList.CurrentCell = v_form.MainList["Value", 0];
+                ((DataWindow)v_form.MainList.EditingControl).Text = "x'1";
+                Click(v_form, "Btn_Ok");
+            };
+            Assert.Equal(" and (Code<>'x''1')", Grid.ReturnWhere());
+            Assert.Equal("", Table.DefaultView.RowFilter);
+
+            OnNextTick = () => Click(Open<FrmSetFilter>(), "Btn_Close");
+            Assert.Equal("", Grid.ReturnWhere());
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.IO;
+using System.Windows.Forms;
+using MyControls;
+using Xunit;
+
+namespace Customs.Tests
+{
+    // FrmSetSort and FrmSetCol, through their own buttons, and what the grid reads of their files.
+    public class GridSettingsTests : GridTest
+    {
+        private T ShowDialogForm<T>(T arg_form) where T : Form
+        {
+            arg_form.Show();
+            Application.DoEvents();
+            return arg_form;
+        }
+
+        private static void MoveUp(MyDataGridView arg_list, int arg_row)
+        {
+            arg_list.CurrentCell = arg_list["ColText", arg_row];
+            Click(arg_list.FindForm(), "Btn_Up");
+        }
+
+        [Fact]
+        public void FrmSetSort_AppliesAndSavesTheSortThatColSortReturns()
+        {
+            FrmSetSort v_form = ShowDialogForm(new FrmSetSort(Grid));
+            v_form.MainList["selec", 1].Value = "1";
+            v_form.MainList["Type", 1].Value = "1";
+            v_form.MainList["selec", 2].Value = "1";
+            MoveUp(v_form.MainList, 2);
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal("Code Asc,Qty Desc", Table.DefaultView.Sort);
+            Assert.Equal("", Grid.ColSort());
+            Grid.IsSort = true;
+            Assert.Equal(" order by Code Asc,Qty Desc", Grid.ColSort());
+        }
+
+        [Fact]
+        public void FrmSetSort_RefusesNoColumn()
+        {
+            FrmSetSort v_form = ShowDialogForm(new FrmSetSort(Grid));
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal(new[] { "提示信息" }, Messages);
+            Assert.Equal("", Table.DefaultView.Sort);
+            Assert.True(v_form.Visible);
+            Grid.IsSort = true;
+            Assert.Equal("", Grid.ColSort());
+        }
+
+        // Mono's DisplayIndex setter breaks ties by collection order, so SetCol's display order
+        // can't be checked here; the next dialog shows the saved order instead.
+        [Fact]
+        public void FrmSetCol_SavesWhatSetColApplies()
+        {
+            FrmSetCol v_form = ShowDialogForm(new FrmSetCol(Grid));
+            MyDataGridView v_list = (MyDataGridView)v_form.Controls.Find("MainList", true)[0];
+            v_list["ColVisible", 0].Value = "0";
+            MoveUp(v_list, 2);
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal(new[] { "提示" }, Messages);
+            Grid.SetCol();
+            Assert.False(Grid.Columns["ColName"].Visible);
+            Assert.True(Grid.Columns["ColCode"].Visible);
+            v_list = (MyDataGridView)ShowDialogForm(new FrmSetCol(Grid)).Controls.Find("MainList", true)[0];
+            Assert.Equal("ColCode", v_list["ColName", 1].Value);
+            Assert.Equal(0, v_list["ColVisible", 0].Value);
+        }
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MyControls;
+
+namespace Customs.Tests
+{
+    // A shown form "FrmHost" holding MyDataGridView "Grid" bound to a DataTable, as a program lays
+    // them out. Message boxes are closed as they open and their captions kept in Messages.
+    public abstract class GridTest : IDisposable
+    {
+        protected Form Host = new Form { Name = "FrmHost" };
+        protected MyDataGridView Grid = new MyDataGridView { Name = "Grid", Dock = DockStyle.Fill };
+        protected DataTable Table = new DataTable();
+        protected List<string> Messages = new List<string>();
+        // Run once, on the next tick, inside whatever dialog is then open.
+        protected Action OnNextTick;
+        private List<Exception> Errors = new List<Exception>();
+        private Timer Ticker = new Timer { Interval = 50 };
+
+        protected GridTest()
+        {
+            DeleteSettings();
+            Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ColName", HeaderText = "名称", DataPropertyName = "Name" });
+            Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ColQty", HeaderText = "数量", DataPropertyName = "Qty", ValueType = typeof(int) });
+            Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ColCode", HeaderText = "编码", DataPropertyName = "Code" });
+            Table.Columns.Add("Name");
+            Table.Columns.Add("Qty", typeof(int));
+            Table.Columns.Add("Code");
+            Table.Rows.Add("b", 5, "x1");
+            Table.Rows.Add("a", 9, "x2");
+            Table.Rows.Add("c", 1, "y1");
+            Grid.AllowUserToAddRows = false;
+            Grid.DataSource = Table;
+            Host.Controls.Add(Grid);
+            Application.ThreadException += OnThreadException;
+            Ticker.Tick += OnTick;
+            Ticker.Start();
+            Host.Show();
+            Application.DoEvents();
+        }
+
+        private void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+        {
+            Errors.Add(e.Exception);
+        }
+
+        private void OnTick(object sender, EventArgs e)
+        {
+            foreach (Form v_form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (v_form.GetType().Name == "MessageBoxForm")
+                {
+                    Messages.Add(v_form.Text);
+                    v_form.Close();
+                }
+            }
+            if (OnNextTick != null)
+            {
+                Action v_action = OnNextTick;
+                OnNextTick = null;
+                v_action();
+            }
+        }
+
+        protected static T Open<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().Single();
+        }
+
+        protected static void Click(Control arg_form, string arg_button)
+        {
+            Button v_button = (Button)arg_form.Controls.Find(arg_button, true).Single();
+            v_button.Focus();
+            Application.DoEvents();
+            v_button.PerformClick();
+            Application.DoEvents();
+        }
+
+        // Enters a DataWindow cell, types arg_typed and clicks the list's row arg_index.
+        protected static void Pick(MyDataGridView arg_list, string arg_column, int arg_row, string arg_typed, int arg_index)
+        {
+            arg_list.CurrentCell = arg_list[arg_column, arg_row];
+            Application.DoEvents();
+            ((DataWindow)arg_list.EditingControl).Text = arg_typed;
+            ListBox v_rows = arg_list.FindForm().Controls.OfType<ListBox>().Single();
+            v_rows.SelectedIndex = arg_index;
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(v_rows, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        // Waits, handling events, until arg_done or a few seconds pass.
+        protected static void WaitFor(Func<bool> arg_done)
+        {
+            DateTime v_end = DateTime.Now.AddSeconds(5);
+            while (!arg_done() && DateTime.Now < v_end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        private static void DeleteSettings()
+        {
+            foreach (string v_dir in new[] { "reportXml", "UsrSetting", "AutoSetup" })
+            {
+                string v_path = Path.Combine(Application.StartupPath, v_dir);
+                if (Directory.Exists(v_path)) Directory.Delete(v_path, true);
+            }
+        }
+
+        public void Dispose()
+        {
+            Ticker.Stop();
+            foreach (Form v_form in Application.OpenForms.Cast<Form>().ToList()) v_form.Dispose();
+            Application.ThreadException -= OnThreadException;
+            DeleteSettings();
+            if (Errors.Count > 0) throw Errors[0];
+        }
+    }
+}
