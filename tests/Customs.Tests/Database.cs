@@ -11,6 +11,11 @@ namespace Customs.Tests
     {
         protected DatabaseTest()
         {
+            NewDatabase();
+        }
+
+        public static void NewDatabase()
+        {
             string v_dir = System.AppDomain.CurrentDomain.BaseDirectory;
             File.Delete(Path.Combine(v_dir, "customs_test.db"));
             new CallService().ExecuteSql(File.ReadAllText(Path.Combine(v_dir, "customs.sql")));
