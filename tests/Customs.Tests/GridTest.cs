@@ -28,6 +28,7 @@ namespace Customs.Tests
             Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ColName", HeaderText = "名称", DataPropertyName = "Name" });
             Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ColQty", HeaderText = "数量", DataPropertyName = "Qty", ValueType = typeof(int) });
             Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ColCode", HeaderText = "编码", DataPropertyName = "Code" });
+            Grid.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Sel", HeaderText = "", TrueValue = 1, FalseValue = 0 });
             Table.Columns.Add("Name");
             Table.Columns.Add("Qty", typeof(int));
             Table.Columns.Add("Code");

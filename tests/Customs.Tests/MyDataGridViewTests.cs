@@ -63,5 +63,39 @@ namespace Customs.Tests
             Assert.True(MenuItem("排序设置").Available);
             Grid.ContextMenuStrip.Close();
         }
+
+        [Fact]
+        public void Menu_CopiesTheCellUnderTheMouseAndOpensTheDialogs()
+        {
+            RightClick(2, 1);
+            MenuItem("复制").PerformClick();
+            Assert.Equal("x2", Clipboard.GetText());
+
+            string v_title = null;
+            OnNextTick = () => { v_title = Open<FrmSetFilter>().Text; Open<FrmSetFilter>().Close(); };
+            MenuItem("查询数据").PerformClick();
+            Assert.Equal("高级筛选", v_title);
+            OnNextTick = () => Click(Open<FrmSetSort>(), "Btn_Close");
+            MenuItem("排序设置").PerformClick();
+            OnNextTick = () => Click(Open<FrmSetCol>(), "Btn_Close");
+            MenuItem("列设置").PerformClick();
+            Assert.Empty(Application.OpenForms.OfType<FrmSetCol>());
+        }
+
+        [Fact]
+        public void ShiftClick_TicksTheRowsFromTheAnchorToTheClickedRow()
+        {
+            Table.Rows.Add("d", 2, "y2");
+            Grid.SelectColName = "Sel";
+            MethodInfo v_keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo v_cellClick = typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            v_keyDown.Invoke(Grid, new object[] { new KeyEventArgs(Keys.ShiftKey | Keys.Shift) });
+            foreach (int v_row in new[] { 1, 3 })
+            {
+                Grid.CurrentCell = Grid[0, v_row];
+                v_cellClick.Invoke(Grid, new object[] { new DataGridViewCellEventArgs(0, v_row) });
+            }
+            Assert.Equal(new object[] { null, 1, 1, null }, Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Sel"].Value));
+        }
     }
 }

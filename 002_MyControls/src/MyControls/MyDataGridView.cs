@@ -256,8 +256,9 @@ namespace MyControls
                 e.Handled = true;
 
             }
-            // 16 is the Shift key code. Holding it arms range ticking in OnCellClick.
-            if (e.KeyValue == 16)
+            // The Shift key (code 16; Mono adds the modifier bits to KeyValue, so KeyCode is read).
+            // Holding it arms range ticking in OnCellClick.
+            if (e.KeyCode == Keys.ShiftKey)
             {
                 KeyShift = true;
                 this.Cursor = Cursors.Hand;
@@ -269,7 +270,7 @@ namespace MyControls
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            if (e.KeyValue == 16)
+            if (e.KeyCode == Keys.ShiftKey)
             {
                 KeyShift = false;
                 // Dropping the anchor on release means each Shift hold starts a new range.
