@@ -95,17 +95,6 @@ namespace Customs.Tests
             Application.DoEvents();
         }
 
-        // Waits, handling events, until arg_done or a few seconds pass.
-        protected static void WaitFor(Func<bool> arg_done)
-        {
-            DateTime v_end = DateTime.Now.AddSeconds(5);
-            while (!arg_done() && DateTime.Now < v_end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         private static void DeleteSettings()
         {
             foreach (string v_dir in new[] { "reportXml", "UsrSetting", "AutoSetup" })
