@@ -16,8 +16,11 @@ namespace Customs.Tests
         }
 
         [Fact]
-        public void FilterMode_AppliesPickedConditionsAndSavesThemForTheNextDialog()
+        public void FilterMode_AppliesAndSavesPickedConditionsAndDropsADeletedOne()
         {
+            // A cell of the grid is left in edit, as a right-click under Mono leaves it.
+            Grid.CurrentCell = Grid["ColName", 0];
+            Grid.BeginEdit(true);
             FrmSetFilter v_form = ShowFilter();
             Click(v_form, "Btn_Add");
             Pick(v_form.MainList, "ColText", 0, "数", 0);
@@ -36,10 +39,18 @@ namespace Customs.Tests
             Assert.Equal(2, v_next.MainList.Rows.Count);
             Assert.Equal("Name", v_next.MainList["ColName", 1].Value);
             Assert.Equal(" like ", v_next.MainList["OperateName", 1].Value);
+
+            v_next.MainList.CurrentCell = v_next.MainList["ColText", 0];
+            Click(v_next, "Btn_Clear");
+            Click(v_next, "Btn_Ok");
+            Assert.Equal("Name like '%a%'", Table.DefaultView.RowFilter);
+            FrmSetFilter v_last = ShowFilter();
+            Assert.Equal(1, v_last.MainList.Rows.Count);
+            Assert.Equal("Name", v_last.MainList["ColName", 0].Value);
         }
 
         [Fact]
-        public void FilterMode_RefusesABadNumber()
+        public void FilterMode_RefusesABadNumberAndTakesTheCorrectedOne()
         {
             FrmSetFilter v_form = ShowFilter();
             Click(v_form, "Btn_Add");
@@ -52,6 +63,12 @@ namespace Customs.Tests
             Assert.Equal("", Table.DefaultView.RowFilter);
             Assert.True(v_form.Visible);
             Assert.Empty(Directory.GetFiles(Application.StartupPath, "*FilterComObj.xml", SearchOption.AllDirectories));
+
+            ClickCell(v_form.MainList, "Value", 0);
+            ((DataWindow)v_form.MainList.EditingControl).Text = "5";
+            Click(v_form, "Btn_Ok");
+            Assert.Single(Messages);
+            Assert.Equal("Qty=5", Table.DefaultView.RowFilter);
         }
 
         [Fact]

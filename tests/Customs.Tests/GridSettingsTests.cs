@@ -1,3 +1,6 @@
+using System.Data;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using MyControls;
 using Xunit;
@@ -36,6 +39,54 @@ namespace Customs.Tests
             Assert.Equal(" order by Code Asc,Qty Desc", Grid.ColSort());
         }
 
+        // The list opens with the caret on the first row's 选择; leaving it keeps the saved tick.
+        [Fact]
+        public void FrmSetSort_KeepsASavedTickThatTheCaretPasses()
+        {
+            FrmSetSort v_form = ShowDialogForm(new FrmSetSort(Grid));
+            v_form.MainList["selec", 0].Value = "1";
+            Click(v_form, "Btn_Ok");
+            v_form = ShowDialogForm(new FrmSetSort(Grid));
+            Assert.Equal(new Point(0, 0), v_form.MainList.CurrentCellAddress);
+            Assert.Equal(true, v_form.MainList["selec", 0].EditedFormattedValue);
+            v_form.MainList.CurrentCell = v_form.MainList["ColText", 1];
+            Click(v_form, "Btn_Ok");
+
+            Assert.Empty(Messages);
+            Grid.IsSort = true;
+            Assert.Equal(" order by Name Asc", Grid.ColSort());
+        }
+
+        // After 上移 the caret sits on the 选择 of the row below; a second 上移 re-sorts the list
+        // under it, and the tick of the row that moves there stays.
+        [Fact]
+        public void FrmSetSort_KeepsTicksWhenARowMovesTwice()
+        {
+            FrmSetSort v_form = ShowDialogForm(new FrmSetSort(Grid));
+            v_form.MainList["selec", 2].Value = "1";
+            MoveUp(v_form.MainList, 2);
+            Click(v_form, "Btn_Up");
+            Click(v_form, "Btn_Ok");
+
+            Grid.IsSort = true;
+            Assert.Equal(" order by Code Asc", Grid.ColSort());
+        }
+
+        // A cell left in edit as the sort is applied keeps its own row.
+        [Fact]
+        public void FrmSetSort_LeavesAnEditedCellInItsRow()
+        {
+            Grid.CurrentCell = Grid["ColName", 0];
+            Grid.BeginEdit(true);
+            FrmSetSort v_form = ShowDialogForm(new FrmSetSort(Grid));
+            v_form.MainList["selec", 1].Value = "1";
+            v_form.MainList["Type", 1].Value = "1";
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal("Qty Desc", Table.DefaultView.Sort);
+            Assert.Equal(new object[] { "b", "a", "c" }, Table.Rows.Cast<DataRow>().Select(r => r["Name"]));
+        }
+
         [Fact]
         public void FrmSetSort_RefusesNoColumn()
         {
@@ -66,7 +117,7 @@ namespace Customs.Tests
             Assert.True(Grid.Columns["ColCode"].Visible);
             v_list = (MyDataGridView)ShowDialogForm(new FrmSetCol(Grid)).Controls.Find("MainList", true)[0];
             Assert.Equal("ColCode", v_list["ColName", 1].Value);
-            Assert.Equal(0, v_list["ColVisible", 0].Value);
+            Assert.Equal(false, v_list["ColVisible", 0].Value);
         }
     }
 }

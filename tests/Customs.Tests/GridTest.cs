@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -79,6 +80,23 @@ namespace Customs.Tests
             v_button.Focus();
             Application.DoEvents();
             v_button.PerformClick();
+            Application.DoEvents();
+        }
+
+        // A left click on a cell as the user makes it: it reaches the visible control that covers
+        // the cell, or else the grid.
+        protected static void ClickCell(DataGridView arg_grid, string arg_column, int arg_row)
+        {
+            Rectangle v_cell = arg_grid.GetCellDisplayRectangle(arg_grid.Columns[arg_column].Index, arg_row, false);
+            Point v_point = new Point(v_cell.X + 2, v_cell.Y + 2);
+            Control v_target = arg_grid.GetChildAtPoint(v_point, GetChildAtPointSkip.Invisible) ?? arg_grid;
+            v_point = v_target.PointToClient(arg_grid.PointToScreen(v_point));
+            // WM_LBUTTONDOWN and WM_LBUTTONUP, with the left button and the point in the target.
+            foreach (int v_message in new[] { 0x201, 0x202 })
+            {
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(v_target,
+                    new object[] { Message.Create(v_target.Handle, v_message, (IntPtr)1, (IntPtr)((v_point.Y << 16) | v_point.X)) });
+            }
             Application.DoEvents();
         }
 

@@ -94,7 +94,17 @@ namespace Customs.Tests
                 Grid.CurrentCell = Grid[0, v_row];
                 v_cellClick.Invoke(Grid, new object[] { new DataGridViewCellEventArgs(0, v_row) });
             }
-            Assert.Equal(new object[] { null, 1, 1, null }, Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Sel"].Value));
+            Assert.Equal(new object[] { null, true, true, null }, Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Sel"].Value));
+        }
+
+        [Fact]
+        public void Enter_IsHandledWithoutMovingDown()
+        {
+            Grid.CurrentCell = Grid[0, 0];
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Grid, new object[] { new KeyEventArgs(Keys.Return) });
+            Application.DoEvents();
+            Assert.Equal(0, Grid.CurrentCellAddress.Y);
         }
     }
 }

@@ -56,6 +56,15 @@ namespace MyControls
             ((DataWindow)DataGridView.EditingControl).SetText(initialFormattedValue as string ?? "");
         }
 
+        public override void DetachEditingControl()
+        {
+            base.DetachEditingControl();
+            // Mono's base leaves the DataWindow shown over the cell after a commit, where typing
+            // reaches no edit; .NET's base has already taken it out. InitializeEditingControl
+            // shows it again.
+            DataGridView.EditingControl.Visible = false;
+        }
+
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
             DataGridViewElementStates cellState, object value, object formattedValue, string errorText,
             DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)

@@ -82,9 +82,10 @@ namespace MyControls
                 }
                 dv.RowFilter = "Convert([" + col.SetFilterCol + "], 'System.String') like '%" + like + "%'";
             }
+            // The list gets its parent before its rows; Mono draws none of them otherwise.
+            ListRows.Parent = form;
             ListRows.DisplayMember = col.DisplayField;
             ListRows.DataSource = dv;
-            ListRows.Parent = form;
             ListRows.Location = form.PointToClient(PointToScreen(new Point(0, Height)));
             ListRows.Width = Math.Max(Width, 120);
             ListRows.Visible = true;

@@ -506,6 +506,9 @@ namespace MyControls
 				if (isFilter)
 				{
 					DataTable mDataSource = MyView.DataSource as DataTable;
+					// An edit left open in the grid ends first; Mono would commit it by row index
+					// into whatever row the filter puts there.
+					MyView.EndEdit();
 					mDataSource.DefaultView.RowFilter = strWhere;
 				}
 				else
@@ -570,9 +573,9 @@ namespace MyControls
         {
             if (MainList.Rows.Count > 0)
             {
-                // Removing the bound grid row also removes it from Mytable, which is what gets
-                // saved.
-                MainList.Rows.RemoveAt(MainList.CurrentRow.Index);
+                // Deletes the current row's bound row from Mytable, which is what gets saved; the
+                // grid drops the row with it.
+                ((DataRowView)MainList.CurrentRow.DataBoundItem).Delete();
             }
         }
         #endregion

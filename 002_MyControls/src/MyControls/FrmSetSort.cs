@@ -121,6 +121,9 @@ namespace MyControls
                     // Only a grid bound directly to a DataTable is sorted here. Any other source
                     // leaves dt null, and the catch reports the failure.
                     DataTable dt = MyView.DataSource as DataTable;
+                    // An edit left open in the grid ends first; Mono would commit it by row index
+                    // into whatever row the sort puts there.
+                    MyView.EndEdit();
                     dt.DefaultView.Sort = SortValue;
                     this.Close();
                 }

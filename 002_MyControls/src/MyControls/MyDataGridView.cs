@@ -226,6 +226,18 @@ namespace MyControls
         {
             base.OnPaint(pe);
         }
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            // Check box columns read their TrueValue and FalseValue through MyCheckBoxCell; the
+            // values set before the column is added go with it, those set after reach the new
+            // template.
+            DataGridViewCheckBoxColumn v_col = e.Column as DataGridViewCheckBoxColumn;
+            if (v_col != null)
+            {
+                v_col.CellTemplate = new MyCheckBoxCell { TrueValue = v_col.TrueValue, FalseValue = v_col.FalseValue };
+            }
+            base.OnColumnAdded(e);
+        }
         #endregion 函数
 
         #region 事件
@@ -265,6 +277,21 @@ namespace MyControls
             }
 
             base.OnKeyDown(e);
+        }
+        protected override void OnLeave(EventArgs e)
+        {
+            base.OnLeave(e);
+            // Leaving the grid ends the bound row's edit, as .NET's row validation does; Mono keeps
+            // the first row in edit until another row is entered, so what it holds there stays out
+            // of the table that a dialog saves.
+            if (this.DataSource != null) this.BindingContext[this.DataSource, this.DataMember].EndCurrentEdit();
+        }
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            // A key handled in OnKeyDown ends there, as on .NET; Mono's grid would still act on it,
+            // and Enter would move down as well as to the next cell.
+            if (e.Handled) return true;
+            return base.ProcessDataGridViewKey(e);
         }
 
 
