@@ -5,11 +5,11 @@ namespace MyControls
     /// <summary>
     /// 复选框单元格: 值等于 TrueValue 或 FalseValue 时读作勾选或不勾选
     /// </summary>
-    // Mono's check box cell draws, toggles and begins an edit from bool values only, so a column
-    // that holds 1 and 0 shows unticked; .NET reads TrueValue as ticked. The values compare as
-    // text, so 1 matches "1"; what is stored stays as it is.
     internal class MyCheckBoxCell : DataGridViewCheckBoxCell
     {
+        // Mono's check box cell draws, toggles and begins an edit from bool values only, so a
+        // column that holds 1 and 0 shows unticked; .NET reads TrueValue as ticked. The values
+        // compare as text, so 1 matches "1"; what is stored stays as it is.
         protected override object GetValue(int rowIndex)
         {
             object v_value = base.GetValue(rowIndex);
