@@ -71,6 +71,36 @@ namespace Customs.Tests
             Assert.Equal("Qty=5", Table.DefaultView.RowFilter);
         }
 
+        // A value picked with the mouse from the list of the field's values.
+        [Fact]
+        public void FilterMode_TakesAValueClickedInTheList()
+        {
+            FrmSetFilter v_form = ShowFilter();
+            Click(v_form, "Btn_Add");
+            Pick(v_form.MainList, "ColText", 0, "数", 0);
+            ClickCell(v_form.MainList, "Value", 0);
+            ClickListRow(v_form, 1);
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal("Qty=9", Table.DefaultView.RowFilter);
+        }
+
+        // An empty first row is skipped, and the first term built opens with no relation.
+        [Fact]
+        public void FilterMode_SkipsAnEmptyFirstRow()
+        {
+            FrmSetFilter v_form = ShowFilter();
+            Click(v_form, "Btn_Add");
+            Click(v_form, "Btn_Add");
+            Pick(v_form.MainList, "ColText", 1, "名", 0);
+            v_form.MainList.CurrentCell = v_form.MainList["Value", 1];
+            ((DataWindow)v_form.MainList.EditingControl).Text = "c";
+            Click(v_form, "Btn_Ok");
+
+            Assert.Equal("Name='c'", Table.DefaultView.RowFilter);
+            Assert.Equal(1, Grid.Rows.Count);
+        }
+
         [Fact]
         public void ReturnWhere_GivesTheQueryClauseOnOk()
         {

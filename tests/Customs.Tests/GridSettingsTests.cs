@@ -100,8 +100,6 @@ namespace Customs.Tests
             Assert.Equal("", Grid.ColSort());
         }
 
-        // Mono's DisplayIndex setter breaks ties by collection order, so SetCol's display order
-        // can't be checked here; the next dialog shows the saved order instead.
         [Fact]
         public void FrmSetCol_SavesWhatSetColApplies()
         {
@@ -115,6 +113,8 @@ namespace Customs.Tests
             Grid.SetCol();
             Assert.False(Grid.Columns["ColName"].Visible);
             Assert.True(Grid.Columns["ColCode"].Visible);
+            Assert.Equal(new[] { "ColName", "ColCode", "ColQty", "Sel" },
+                Grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.Name));
             v_list = (MyDataGridView)ShowDialogForm(new FrmSetCol(Grid)).Controls.Find("MainList", true)[0];
             Assert.Equal("ColCode", v_list["ColName", 1].Value);
             Assert.Equal(false, v_list["ColVisible", 0].Value);

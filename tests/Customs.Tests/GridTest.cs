@@ -90,12 +90,24 @@ namespace Customs.Tests
             Rectangle v_cell = arg_grid.GetCellDisplayRectangle(arg_grid.Columns[arg_column].Index, arg_row, false);
             Point v_point = new Point(v_cell.X + 2, v_cell.Y + 2);
             Control v_target = arg_grid.GetChildAtPoint(v_point, GetChildAtPointSkip.Invisible) ?? arg_grid;
-            v_point = v_target.PointToClient(arg_grid.PointToScreen(v_point));
+            ClickAt(v_target, v_target.PointToClient(arg_grid.PointToScreen(v_point)));
+        }
+
+        // A left click on row arg_index of the open DataWindow list.
+        protected static void ClickListRow(Form arg_form, int arg_index)
+        {
+            ListBox v_rows = arg_form.Controls.OfType<ListBox>().Single();
+            Rectangle v_row = v_rows.GetItemRectangle(arg_index);
+            ClickAt(v_rows, new Point(v_row.X + 2, v_row.Y + 2));
+        }
+
+        private static void ClickAt(Control arg_target, Point arg_point)
+        {
             // WM_LBUTTONDOWN and WM_LBUTTONUP, with the left button and the point in the target.
             foreach (int v_message in new[] { 0x201, 0x202 })
             {
-                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(v_target,
-                    new object[] { Message.Create(v_target.Handle, v_message, (IntPtr)1, (IntPtr)((v_point.Y << 16) | v_point.X)) });
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arg_target,
+                    new object[] { Message.Create(arg_target.Handle, v_message, (IntPtr)1, (IntPtr)((arg_point.Y << 16) | arg_point.X)) });
             }
             Application.DoEvents();
         }

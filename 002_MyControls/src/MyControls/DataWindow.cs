@@ -103,6 +103,9 @@ namespace MyControls
             loading = false;
             valueChanged = true;
             dataGridView.NotifyCurrentCellDirty(true);
+            // A click on the list takes the focus from the grid, which ends the edit with the text
+            // it had; the picked value then goes to the cell itself.
+            if (!dataGridView.IsCurrentCellInEditMode) dataGridView.CurrentCell.Value = Text;
             if (AfterSelector != null)
             {
                 AfterSelector(this, new AfterSelectorEventArgs(row));

@@ -421,8 +421,9 @@ namespace MyControls
 			StringBuilder Tsql = new StringBuilder();
 			for (int i = 0; i < MainList.Rows.Count; i++)
 			{
-				// The first row's relation is blanked so the expression never opens with and/or;
-				// this also changes the row that gets saved.
+				// The first row's relation is blanked, which also changes the row that gets saved;
+				// the first term built opens with no relation, so the expression never opens with
+				// and/or.
 				if (i == 0)
 				{
 					MainList["Relate", i].Value = "";
@@ -453,6 +454,7 @@ namespace MyControls
 				}
 				else
 				{
+					if (Tsql.Length == 0) RelateS = "";
 					if (colOperate == " like " || colOperate == " not like ")
 					{
 						Value = "%" + Value + "%";

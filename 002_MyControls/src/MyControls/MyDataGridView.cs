@@ -190,6 +190,11 @@ namespace MyControls
                     string strColname = "";
                     int IntDis = 0, IntVisi = 0;
                     DataRow[] drow = null;
+                    // The columns in display order, moved below as .NET's DisplayIndex setter
+                    // moves them: taken out and put back at the new index.
+                    List<DataGridViewColumn> v_order = new List<DataGridViewColumn>();
+                    foreach (DataGridViewColumn v_col in this.Columns) v_order.Add(v_col);
+                    v_order.Sort((v_a, v_b) => v_a.DisplayIndex.CompareTo(v_b.DisplayIndex));
                     foreach (System.Windows.Forms.DataGridViewColumn dc in this.Columns)
                     {
                         strColname = dc.Name;
@@ -213,7 +218,16 @@ namespace MyControls
                             // each assignment can shift columns set earlier. Columns absent from
                             // the file keep their current settings.
                             dc.DisplayIndex = IntDis;
+                            v_order.Remove(dc);
+                            v_order.Insert(IntDis, dc);
                         }
+                    }
+                    // Mono's setter shifts no other column: it re-sorts all of them and settles a
+                    // tie by that sort, so the order can stay as it was. It takes Columns.Count,
+                    // which .NET refuses, as last place, and each column goes there in turn.
+                    if (Type.GetType("Mono.Runtime") != null)
+                    {
+                        foreach (DataGridViewColumn v_col in v_order) v_col.DisplayIndex = this.Columns.Count;
                     }
                 }
             }
