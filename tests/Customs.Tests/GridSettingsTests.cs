@@ -103,21 +103,24 @@ namespace Customs.Tests
         [Fact]
         public void FrmSetCol_SavesWhatSetColApplies()
         {
+            Grid.Columns["Sel"].HeaderText = "选择";
             FrmSetCol v_form = ShowDialogForm(new FrmSetCol(Grid));
             MyDataGridView v_list = (MyDataGridView)v_form.Controls.Find("MainList", true)[0];
             v_list["ColVisible", 0].Value = "0";
-            MoveUp(v_list, 2);
+            // The third column to the top, then the fourth: an order that collection-order
+            // assignment misses.
+            foreach (int v_row in new[] { 2, 1, 3, 2, 1 }) MoveUp(v_list, v_row);
             Click(v_form, "Btn_Ok");
 
             Assert.Equal(new[] { "提示" }, Messages);
             Grid.SetCol();
             Assert.False(Grid.Columns["ColName"].Visible);
             Assert.True(Grid.Columns["ColCode"].Visible);
-            Assert.Equal(new[] { "ColName", "ColCode", "ColQty", "Sel" },
+            Assert.Equal(new[] { "Sel", "ColCode", "ColName", "ColQty" },
                 Grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.Name));
             v_list = (MyDataGridView)ShowDialogForm(new FrmSetCol(Grid)).Controls.Find("MainList", true)[0];
             Assert.Equal("ColCode", v_list["ColName", 1].Value);
-            Assert.Equal(false, v_list["ColVisible", 0].Value);
+            Assert.Equal(false, v_list["ColVisible", 2].Value);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
@@ -195,6 +196,7 @@ namespace MyControls
                     List<DataGridViewColumn> v_order = new List<DataGridViewColumn>();
                     foreach (DataGridViewColumn v_col in this.Columns) v_order.Add(v_col);
                     v_order.Sort((v_a, v_b) => v_a.DisplayIndex.CompareTo(v_b.DisplayIndex));
+                    List<KeyValuePair<int, DataGridViewColumn>> v_set = new List<KeyValuePair<int, DataGridViewColumn>>();
                     foreach (System.Windows.Forms.DataGridViewColumn dc in this.Columns)
                     {
                         strColname = dc.Name;
@@ -214,13 +216,16 @@ namespace MyControls
                                 dc.Visible = true;
                             }
                             IntDis = int.Parse(drow[0]["Order"].ToString());
-                            // Display indexes are set one column at a time in collection order, so
-                            // each assignment can shift columns set earlier. Columns absent from
-                            // the file keep their current settings.
-                            dc.DisplayIndex = IntDis;
-                            v_order.Remove(dc);
-                            v_order.Insert(IntDis, dc);
+                            v_set.Add(new KeyValuePair<int, DataGridViewColumn>(IntDis, dc));
                         }
+                    }
+                    // Display indexes are set in ascending Order, so no assignment moves a column
+                    // set before it. Columns absent from the file keep their current settings.
+                    foreach (KeyValuePair<int, DataGridViewColumn> v_pair in v_set.OrderBy(v_p => v_p.Key))
+                    {
+                        v_pair.Value.DisplayIndex = v_pair.Key;
+                        v_order.Remove(v_pair.Value);
+                        v_order.Insert(v_pair.Key, v_pair.Value);
                     }
                     // Mono's setter shifts no other column: it re-sorts all of them and settles a
                     // tie by that sort, so the order can stay as it was. It takes Columns.Count,
