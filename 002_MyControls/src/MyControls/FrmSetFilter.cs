@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Globalization;
 
 namespace MyControls
 {
@@ -455,6 +456,9 @@ namespace MyControls
 				else
 				{
 					if (Tsql.Length == 0) RelateS = "";
+					// The relation words become and/or term by term, so a value that holds them
+					// stays as typed.
+					RelateS = RelateS.Replace("并且", " and ").Replace("或者", " or ");
 					if (colOperate == " like " || colOperate == " not like ")
 					{
 						Value = "%" + Value + "%";
@@ -499,8 +503,6 @@ namespace MyControls
 				}
 			}
 			strWhere = Tsql.ToString();
-			// The relation words become and/or only after all rows are joined.
-			strWhere = strWhere.Replace("并且", " and ").Replace("或者", " or ");
 			if (strWhere != "")
 			{
 				// Filter mode applies the expression to the source grid's bound table; otherwise
@@ -748,9 +750,10 @@ namespace MyControls
 		}
 		private bool isNum(string arg_data)
 		{
-			double dnum = 0;
-			// Parsed with the current culture.
-			bool st = double.TryParse(arg_data, out dnum);
+			decimal dnum = 0;
+			// Parsed as the expression reads a number: no thousands separator, no NaN, and a
+			// decimal point whatever the culture.
+			bool st = decimal.TryParse(arg_data, NumberStyles.Float, CultureInfo.InvariantCulture, out dnum);
 			return st;
 		}
 		private bool isDatetime(string arg_data)

@@ -80,7 +80,7 @@ namespace MyControls
             {
                 // Checked rows are taken in Order, so the sort priority follows the list from top
                 // to bottom.
-                DataRow[] rows = Mytable.Select("selec = True", "Order");
+                DataRow[] rows = Mytable.Select("selec = 1", "Order");
                 if (rows.Length == 0)
                 {
                     MessageBox.Show("没有选择列,排序设置无效!", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Information);
