@@ -53,7 +53,17 @@ create table Otherfee_d (
     fee15 decimal(18,2) default 0,
     fee16 decimal(18,2) default 0,
     fee19 decimal(18,2) default 0,
-    fee99 decimal(18,2) default 0
+    fee99 decimal(18,2) default 0,
+    classfee_08 decimal(18,2) default 0,
+    classfee_09 decimal(18,2) default 0,
+    classfee_98 decimal(18,2) default 0,
+    classfee_cm decimal(18,2) default 0,
+    classfee_hc decimal(18,2) default 0,
+    classfee_sj decimal(18,2) default 0,
+    classfee_cn decimal(18,2) default 0,
+    classfee_hd decimal(18,2) default 0,
+    classfee_mc decimal(18,2) default 0,
+    classfee_cc decimal(18,2) default 0
 );
 create table Pd_m (
     TableID bigint primary key,

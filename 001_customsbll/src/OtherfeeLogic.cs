@@ -122,7 +122,7 @@ public DataSet RetrieveRow(long arg_customid)
 public void DeleRowList(long arg_feeid)
         {
             string sql;
-            string v_sql1 = "delete from Otherfee_d where OtherfeeId = " + arg_feeid.ToString();
+            string v_sql1 = "delete from Otherfee_d where OtherfeeId = " + arg_feeid.ToString() + " and OtherfeeId in (select OtherfeeId from Otherfee_m where Status = '1')";
             string v_sql2 = "delete from Otherfee_m where OtherfeeId = " + arg_feeid.ToString() + " and Status = '1'";
             sql = v_sql1 + ";" + v_sql2;
             Op.ExecuteSql(sql);
@@ -177,8 +177,11 @@ public DataSet RetrieveInvSum( string arg_where)
                  + "isnull(c.fee02,0) as fee02,isnull(c.fee03,0) as fee03,isnull(c.fee04,0) as fee13,isnull(c.fee13,0) as fee14,"
                  + "isnull(c.fee15+c.fee14,0) as fee15,isnull(b.classfee_08,0)+isnull(b.classfee_cm,0) as total08cm,isnull(b.classfee_09,0)+isnull(b.classfee_hc,0)+isnull(b.classfee_sj,0) as total09hcsj,"
                  + "isnull(b.classfee_98,0) as total98,isnull(b.classfee_cn,0) as totalcn,isnull(b.classfee_hd,0) as hanldingsum,isnull(c.classfee_mc,0) as manangesum,isnull(c.classfee_cc,0) as usesum "
-                 + "from Otherfee_m a left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId from Otherfee_d GROUP BY OtherfeeId,OrgId) b on (a.OtherfeeId = b.OtherfeeId) "
-                 + "left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId from Otherfee_d GROUP BY OtherfeeId,OrgId) c on (a.OtherfeeId = c.OtherfeeId) "
+                 + "from Otherfee_m a left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId,sum(fee04) as fee04,sum(fee05) as fee05,sum(fee09) as fee09,sum(fee07) as fee07,"
+                 + "sum(classfee_08) as classfee_08,sum(classfee_cm) as classfee_cm,sum(classfee_09) as classfee_09,sum(classfee_hc) as classfee_hc,sum(classfee_sj) as classfee_sj,"
+                 + "sum(classfee_98) as classfee_98,sum(classfee_cn) as classfee_cn,sum(classfee_hd) as classfee_hd from Otherfee_d GROUP BY OtherfeeId,OrgId) b on (a.OtherfeeId = b.OtherfeeId) "
+                 + "left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId,sum(fee01) as fee01,sum(fee02) as fee02,sum(fee03) as fee03,sum(fee04) as fee04,"
+                 + "sum(fee13) as fee13,sum(fee14) as fee14,sum(fee15) as fee15,sum(classfee_mc) as classfee_mc,sum(classfee_cc) as classfee_cc from Otherfee_d GROUP BY OtherfeeId,OrgId) c on (a.OtherfeeId = c.OtherfeeId) "
                  + "where 1=1 " + arg_where + " order by a.Pay_Date");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -190,8 +193,11 @@ public DataSet PayInvSum( string arg_where)
                  + "isnull(c.fee02,0) as fee02,isnull(c.fee03,0) as fee03,isnull(c.fee04,0) as fee13,isnull(c.fee13,0) as fee14,"
                  + "isnull(c.fee15+c.fee14,0) as fee15,isnull(b.classfee_08,0)+isnull(b.classfee_cm,0) as total08cm,isnull(b.classfee_09,0)+isnull(b.classfee_hc,0)+isnull(b.classfee_sj,0) as total09hcsj,"
                  + "isnull(b.classfee_98,0) as total98,isnull(b.classfee_cn,0) as totalcn,isnull(b.classfee_hd,0) as hanldingsum,isnull(c.classfee_mc,0) as manangesum,isnull(c.classfee_cc,0) as usesum "
-                 + "from Otherfee_m a left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId from Otherfee_d GROUP BY OtherfeeId,OrgId) b on (a.OtherfeeId = b.OtherfeeId) "
-                 + "left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId from Otherfee_d GROUP BY OtherfeeId,OrgId) c on (a.OtherfeeId = c.OtherfeeId) "
+                 + "from Otherfee_m a left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId,sum(fee04) as fee04,sum(fee05) as fee05,sum(fee09) as fee09,sum(fee07) as fee07,"
+                 + "sum(classfee_08) as classfee_08,sum(classfee_cm) as classfee_cm,sum(classfee_09) as classfee_09,sum(classfee_hc) as classfee_hc,sum(classfee_sj) as classfee_sj,"
+                 + "sum(classfee_98) as classfee_98,sum(classfee_cn) as classfee_cn,sum(classfee_hd) as classfee_hd from Otherfee_d GROUP BY OtherfeeId,OrgId) b on (a.OtherfeeId = b.OtherfeeId) "
+                 + "left join (select OtherfeeId,max(Div_Lie) as Div_Lie ,OrgId,sum(fee01) as fee01,sum(fee02) as fee02,sum(fee03) as fee03,sum(fee04) as fee04,"
+                 + "sum(fee13) as fee13,sum(fee14) as fee14,sum(fee15) as fee15,sum(classfee_mc) as classfee_mc,sum(classfee_cc) as classfee_cc from Otherfee_d GROUP BY OtherfeeId,OrgId) c on (a.OtherfeeId = c.OtherfeeId) "
                  + "where 1=1 " + arg_where + " order by a.Pay_Date");
         }
     }

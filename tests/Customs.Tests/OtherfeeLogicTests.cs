@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using customs_bll;
 using Xunit;
 
@@ -61,7 +62,7 @@ namespace Customs.Tests
         }
 
         [Fact]
-        public void DeleRowList_DeletesDetailsAndOnlyAStatus1Master()
+        public void DeleRowList_DeletesOnlyAStatus1MasterWithItsDetails()
         {
             long v_open = SaveRecord("B-1");
             long v_closed = SaveRecord("B-2");
@@ -70,7 +71,9 @@ namespace Customs.Tests
             Logic.DeleRowList(v_closed);
             Assert.Equal(0, Logic.RetrieveRow(v_open).Tables[0].Rows.Count);
             Assert.Equal(1, Logic.RetrieveRow(v_closed).Tables[0].Rows.Count);
-            Assert.Equal(0, new CallService().ReturnDataTable("select * from Otherfee_d").Rows.Count);
+            // The record that stays keeps its details.
+            Assert.Equal(new object[] { v_closed, v_closed }, new CallService()
+                .ReturnDataTable("select OtherfeeID from Otherfee_d").Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
         [Fact]
