@@ -1,6 +1,7 @@
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using MyControls;
 using Xunit;
@@ -85,6 +86,20 @@ namespace Customs.Tests
 
             Assert.Equal("Qty Desc", Table.DefaultView.Sort);
             Assert.Equal(new object[] { "b", "a", "c" }, Table.Rows.Cast<DataRow>().Select(r => r["Name"]));
+        }
+
+        // 降序 ticked with a click, then 确定 by its mnemonic, Alt+O.
+        [Fact]
+        public void FrmSetSort_TakesAnOpenTickOnTheMnemonic()
+        {
+            FrmSetSort v_form = ShowDialogForm(new FrmSetSort(Grid));
+            v_form.MainList["selec", 1].Value = "1";
+            ClickCell(v_form.MainList, "Type", 1);
+            typeof(Control).GetMethod("ProcessMnemonic", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(v_form, new object[] { 'o' });
+            Application.DoEvents();
+
+            Assert.Equal("Qty Desc", Table.DefaultView.Sort);
         }
 
         [Fact]

@@ -83,12 +83,12 @@ namespace Customs.Tests
             Application.DoEvents();
         }
 
-        // A left click on a cell as the user makes it: it reaches the visible control that covers
-        // the cell, or else the grid.
+        // A left click on a cell's middle as the user makes it: it reaches the visible control that
+        // covers the cell, or else the grid.
         protected static void ClickCell(DataGridView arg_grid, string arg_column, int arg_row)
         {
             Rectangle v_cell = arg_grid.GetCellDisplayRectangle(arg_grid.Columns[arg_column].Index, arg_row, false);
-            Point v_point = new Point(v_cell.X + 2, v_cell.Y + 2);
+            Point v_point = new Point(v_cell.X + v_cell.Width / 2, v_cell.Y + v_cell.Height / 2);
             Control v_target = arg_grid.GetChildAtPoint(v_point, GetChildAtPointSkip.Invisible) ?? arg_grid;
             ClickAt(v_target, v_target.PointToClient(arg_grid.PointToScreen(v_point)));
         }
