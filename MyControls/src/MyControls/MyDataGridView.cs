@@ -13,10 +13,10 @@ namespace MyControls
     {
         private IContainer components;
         private System.Windows.Forms.ContextMenuStrip MyContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem ItemCut;
+        private System.Windows.Forms.ToolStripMenuItem ItemHideCol;
         private System.Windows.Forms.ToolStripMenuItem ItemCopy;
-        private System.Windows.Forms.ToolStripMenuItem ItemPase;
-        private System.Windows.Forms.ToolStripMenuItem ItemDel;
+        private System.Windows.Forms.ToolStripMenuItem ItemFind;
+        private System.Windows.Forms.ToolStripMenuItem ItemSetCol;
         private System.Windows.Forms.ToolStripMenuItem ItemFilter;
         private System.Windows.Forms.ToolStripMenuItem ItemSort;
 
@@ -40,10 +40,10 @@ namespace MyControls
             this.components = new System.ComponentModel.Container();
             this.MyContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.ItemCopy = new System.Windows.Forms.ToolStripMenuItem();
-            this.ItemPase = new System.Windows.Forms.ToolStripMenuItem();
-            this.ItemCut = new System.Windows.Forms.ToolStripMenuItem();
+            this.ItemFind = new System.Windows.Forms.ToolStripMenuItem();
+            this.ItemHideCol = new System.Windows.Forms.ToolStripMenuItem();
             this.ItemFilter = new System.Windows.Forms.ToolStripMenuItem();
-            this.ItemDel = new System.Windows.Forms.ToolStripMenuItem();
+            this.ItemSetCol = new System.Windows.Forms.ToolStripMenuItem();
             this.ItemSort = new System.Windows.Forms.ToolStripMenuItem();
             this.MyContextMenuStrip.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
@@ -53,10 +53,10 @@ namespace MyControls
             // 
             this.MyContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ItemCopy,
-            this.ItemPase,
-            this.ItemCut,
+            this.ItemFind,
+            this.ItemHideCol,
             this.ItemFilter,
-            this.ItemDel,
+            this.ItemSetCol,
             this.ItemSort});
             this.MyContextMenuStrip.Name = "MyContextMenuStrip";
             this.MyContextMenuStrip.Size = new System.Drawing.Size(101, 136);
@@ -69,19 +69,19 @@ namespace MyControls
             this.ItemCopy.Text = "复制";
             this.ItemCopy.Click += new System.EventHandler(this.ItemCopy_Click);
             // 
-            // ItemPase
+            // ItemFind
             // 
-            this.ItemPase.Name = "ItemPase";
-            this.ItemPase.Size = new System.Drawing.Size(100, 22);
-            this.ItemPase.Text = "查询";
-            this.ItemPase.Click += new System.EventHandler(this.ItemPase_Click);
+            this.ItemFind.Name = "ItemFind";
+            this.ItemFind.Size = new System.Drawing.Size(100, 22);
+            this.ItemFind.Text = "查询";
+            this.ItemFind.Click += new System.EventHandler(this.ItemFind_Click);
             // 
-            // ItemCut
+            // ItemHideCol
             // 
-            this.ItemCut.Name = "ItemCut";
-            this.ItemCut.Size = new System.Drawing.Size(100, 22);
-            this.ItemCut.Text = "隐藏列";
-            this.ItemCut.Click += new System.EventHandler(this.ItemCut_Click);
+            this.ItemHideCol.Name = "ItemHideCol";
+            this.ItemHideCol.Size = new System.Drawing.Size(100, 22);
+            this.ItemHideCol.Text = "隐藏列";
+            this.ItemHideCol.Click += new System.EventHandler(this.ItemHideCol_Click);
             // 
             // ItemFilter
             // 
@@ -90,12 +90,12 @@ namespace MyControls
             this.ItemFilter.Text = "查询数据";
             this.ItemFilter.Click += new System.EventHandler(this.ItemFilter_Click);
             // 
-            // ItemDel
+            // ItemSetCol
             // 
-            this.ItemDel.Name = "ItemDel";
-            this.ItemDel.Size = new System.Drawing.Size(100, 22);
-            this.ItemDel.Text = "列设置";
-            this.ItemDel.Click += new System.EventHandler(this.ItemDel_Click);
+            this.ItemSetCol.Name = "ItemSetCol";
+            this.ItemSetCol.Size = new System.Drawing.Size(100, 22);
+            this.ItemSetCol.Text = "列设置";
+            this.ItemSetCol.Click += new System.EventHandler(this.ItemSetCol_Click);
             // 
             // ItemSort
             // 
@@ -341,15 +341,15 @@ namespace MyControls
                     }
                     else
                     {
-                        int Letop = this.CurrentRow.Index;
+                        int EndRow = this.CurrentRow.Index;
                         // Ticks rows from the anchor up to, but not including, the current row,
                         // then makes the current row the anchor. A click above the anchor ticks
                         // nothing but still moves the anchor.
-                        for (int i = BgRow; i < Letop; i++)
+                        for (int i = BgRow; i < EndRow; i++)
                         {
                             this[selectColName, i].Value = 1;
                         }
-                        BgRow = Letop;
+                        BgRow = EndRow;
                     }
                 }
             }
@@ -371,7 +371,6 @@ namespace MyControls
                     int IntC = this.HitTest(IntX, IntY).ColumnIndex;
                     string strVaule = this[IntC, IntR].FormattedValue.ToString();
                     System.Windows.Forms.Clipboard.SetDataObject(strVaule, true);
-                    System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
                 }
                 catch (Exception)
                 {
@@ -390,7 +389,7 @@ namespace MyControls
             base.OnMouseUp(e);
         }
 
-        private void ItemCut_Click(object sender, EventArgs e)
+        private void ItemHideCol_Click(object sender, EventArgs e)
         {
             if (this.Rows.Count > 0)
             {
@@ -405,7 +404,7 @@ namespace MyControls
             }
         }
 
-        private void ItemDel_Click(object sender, EventArgs e)
+        private void ItemSetCol_Click(object sender, EventArgs e)
         {
             using (FrmSetCol ffc = new FrmSetCol(this))
             {
@@ -414,7 +413,7 @@ namespace MyControls
                 this.SetCol();
             }
         }
-        private void ItemPase_Click(object sender, EventArgs e)
+        private void ItemFind_Click(object sender, EventArgs e)
         {
             InputBox ib = new InputBox(this);
             ib.Owner = this.FindForm();
