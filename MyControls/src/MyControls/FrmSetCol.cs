@@ -149,7 +149,7 @@ namespace MyControls
         private void MoveUp()
         {
             //當前行index
-            Int16 rowindex = (Int16)MainList.CurrentRow.Index;
+            int rowindex = MainList.CurrentRow.Index;
             //當前行的DataRow
             DataRow curdr = ((DataRowView)MainList.Rows[rowindex].DataBoundItem).Row;
             string curNo = curdr["Order"].ToString();
@@ -174,22 +174,22 @@ namespace MyControls
         private void MoveDown()
         {
             //當前行index
-            Int16 rowindex = (Int16)MainList.CurrentRow.Index;
+            int rowindex = MainList.CurrentRow.Index;
             //當前行的DataRow
             DataRow curdr = ((DataRowView)MainList.Rows[rowindex].DataBoundItem).Row;
             string curNo = curdr["Order"].ToString();
-            int UpRow = rowindex + 1;
+            int DownRow = rowindex + 1;
             // On the last row there is no row below, so nothing changes.
-            if (UpRow < MainList.Rows.Count)
+            if (DownRow < MainList.Rows.Count)
             {
                 //下一行的DataRow
-                DataRow Updr = ((DataRowView)MainList.Rows[UpRow].DataBoundItem).Row;
-                string UpNo = Updr["Order"].ToString();
+                DataRow Downdr = ((DataRowView)MainList.Rows[DownRow].DataBoundItem).Row;
+                string DownNo = Downdr["Order"].ToString();
 
-                Updr["Order"] = curNo;
-                curdr["Order"] = UpNo;
+                Downdr["Order"] = curNo;
+                curdr["Order"] = DownNo;
 
-                curdr.EndEdit(); Updr.EndEdit();
+                curdr.EndEdit(); Downdr.EndEdit();
             }
         }
         #endregion

@@ -414,10 +414,10 @@ namespace MyControls
 		{
 			string colname = "";
 			string colOperate = "";
-			string ValueS = "";
+			string RightKhS = "";
 			string Lx = "";
 			string Value = "";
-			string Operate = "";
+			string LeftKhS = "";
 			string RelateS = "";
 			StringBuilder Tsql = new StringBuilder();
 			for (int i = 0; i < MainList.Rows.Count; i++)
@@ -433,19 +433,17 @@ namespace MyControls
 				colOperate = MainList["OperateName", i].Value.ToString();
 				// Single quotes are doubled so the value stays one quoted literal, e.g. O'Neil
 				// becomes 'O''Neil'.
-				Value = ((MainList["Value", i]).Value.ToString()).Replace("'", "''");
+				Value = MainList["Value", i].Value.ToString().Replace("'", "''");
 				RelateS = MainList["Relate", i].Value.ToString();
 				Lx = MainList["ColType", i].Value.ToString().ToLower();
-				// Operate and ValueS hold this row's left and right bracket, not an operator or a
-				// value; both are checked against the bracket items below.
-				Operate = MainList["LeftKH", i].Value.ToString().ToLower();
-				ValueS = MainList["RightKH", i].Value.ToString().ToLower();
+				LeftKhS = MainList["LeftKH", i].Value.ToString().ToLower();
+				RightKhS = MainList["RightKH", i].Value.ToString().ToLower();
 				// A row with no stored type is treated as text and its value is quoted.
 				if (Lx == "") Lx = "string";
 				// Rows restored from the saved file can name a column or operator this grid no
 				// longer offers; such rows, and rows with an unknown relation or bracket, are
 				// skipped without notice. Empty brackets and an empty relation pass.
-				if (!isColumn(colname) || !isOperate(colOperate) || !isItem(LeftKh, Operate) || !isItem(RightKh, ValueS) || !isItem(Relate, RelateS))
+				if (!isColumn(colname) || !isOperate(colOperate) || !isItem(LeftKh, LeftKhS) || !isItem(RightKh, RightKhS) || !isItem(Relate, RelateS))
 				{
 					continue;
 				}
@@ -470,12 +468,12 @@ namespace MyControls
 					switch (Lx)
 					{
 						case "string":
-							Tsql.Append(RelateS + Operate + colname + colOperate + "'" + Value + "'" + ValueS);
+							Tsql.Append(RelateS + LeftKhS + colname + colOperate + "'" + Value + "'" + RightKhS);
 							break;
 						case "datetime":
 							if (isDatetime(Value))
 							{
-								Tsql.Append(RelateS + Operate + colname + colOperate + "'" + Value + "'" + ValueS);
+								Tsql.Append(RelateS + LeftKhS + colname + colOperate + "'" + Value + "'" + RightKhS);
 							}
 							else
 							{
@@ -490,7 +488,7 @@ namespace MyControls
 						case "decimal":
 							if (isNum(Value))
 							{
-								Tsql.Append(RelateS + Operate + colname + colOperate + Value + ValueS);
+								Tsql.Append(RelateS + LeftKhS + colname + colOperate + Value + RightKhS);
 							}
 							else
 							{
@@ -561,8 +559,8 @@ namespace MyControls
             }
             Mytable.Rows.Add(drTemp);
             MainList.Focus();
-            // Column 2 is ColText, so editing starts on the field choice.
-            MainList.CurrentCell = MainList[2, NextRowNumber];
+            // Editing starts on the field choice.
+            MainList.CurrentCell = MainList["ColText", NextRowNumber];
             // From the second row on, the new row copies the previous row's field and operator.
             if (MainList.Rows.Count > 1)
             {
@@ -696,7 +694,7 @@ namespace MyControls
         {
             // Picking a field resets the operator to equals and narrows the operator list to that
             // field's type.
-            string ColName = MainList.Columns[MainList.CurrentCell.ColumnIndex].Name.ToString().ToLower();
+            string ColName = MainList.Columns[MainList.CurrentCell.ColumnIndex].Name.ToLower();
             if (ColName == "coltext")
             {
                 DataRowView drv = e.Row as DataRowView;
@@ -750,17 +748,15 @@ namespace MyControls
 		}
 		private bool isNum(string arg_data)
 		{
-			decimal dnum = 0;
+			decimal dnum;
 			// Parsed as the expression reads a number: no thousands separator, no NaN, and a
 			// decimal point whatever the culture.
-			bool st = decimal.TryParse(arg_data, NumberStyles.Float, CultureInfo.InvariantCulture, out dnum);
-			return st;
+			return decimal.TryParse(arg_data, NumberStyles.Float, CultureInfo.InvariantCulture, out dnum);
 		}
 		private bool isDatetime(string arg_data)
 		{
-			DateTime dt = DateTime.Parse("1998-01-01");
-			bool st = DateTime.TryParse(arg_data, out dt);
-			return st;
+			DateTime dt;
+			return DateTime.TryParse(arg_data, out dt);
 		}
         private void MainList_CellEnter(object sender, DataGridViewCellEventArgs e)
         {

@@ -31,7 +31,7 @@ namespace MyControls
             this.MainList = new MyControls.MyDataGridView();
             this.selec = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.ColText = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Asc = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.Desc = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.ColName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Order = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -70,7 +70,7 @@ namespace MyControls
             this.MainList.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
                 this.selec,
                 this.ColText,
-                this.Asc,
+                this.Desc,
                 this.ColName,
                 this.Order,
                 this.Column});
@@ -132,18 +132,18 @@ namespace MyControls
             this.ColText.SortMode = DataGridViewColumnSortMode.NotSortable;
             this.ColText.Width = 168;
             // 
-            // Asc
+            // Desc
             // 
-            this.Asc.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.None;
-            this.Asc.DataPropertyName = "Type";
-            this.Asc.FalseValue = "0";
-            this.Asc.FillWeight = 40F;
-            this.Asc.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.Asc.HeaderText = "降序";
-            this.Asc.Name = "Type";
-            this.Asc.Resizable = DataGridViewTriState.True;
-            this.Asc.TrueValue = "1";
-            this.Asc.Width = 50;
+            this.Desc.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.None;
+            this.Desc.DataPropertyName = "Type";
+            this.Desc.FalseValue = "0";
+            this.Desc.FillWeight = 40F;
+            this.Desc.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.Desc.HeaderText = "降序";
+            this.Desc.Name = "Type";
+            this.Desc.Resizable = DataGridViewTriState.True;
+            this.Desc.TrueValue = "1";
+            this.Desc.Width = 50;
             // 
             // ColName
             // 
@@ -281,7 +281,7 @@ namespace MyControls
         private MyButton Btn_Close;
         private DataGridViewCheckBoxColumn selec;
         private DataGridViewTextBoxColumn ColText;
-        private DataGridViewCheckBoxColumn Asc;
+        private DataGridViewCheckBoxColumn Desc;
         private DataGridViewTextBoxColumn ColName;
         private DataGridViewTextBoxColumn Order;
         private DataGridViewTextBoxColumn Column;
