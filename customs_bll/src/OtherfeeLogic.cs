@@ -55,7 +55,6 @@ public void IniOtherfee_d(DataTable arg_table)
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public DataSet InsertRow()
         {
-            long v_tableid;
             string v_time = Op.GetServerDate().ToString("yyyy-MM-dd HH:mm:ss");
             DataSet v_set = new DataSet();
 
@@ -67,9 +66,8 @@ public DataSet InsertRow()
             v_set.Tables.Add(v_d1);
 
             DataRow v_row = v_main.NewRow();
-            v_tableid = Op.GetTableId("Otherfee_m");
             v_row["OrgId"] = GlobaVariable.Var.Orgid;
-            v_row["OtherfeeID"] = v_tableid;
+            v_row["OtherfeeID"] = Op.GetTableId("Otherfee_m");
             v_row["InputTime"] = "getdate()";
             v_row["LastChgUserId"] = GlobaVariable.Var.Username;
             v_row["PayDate_Time"] = v_time;
@@ -121,11 +119,9 @@ public DataSet RetrieveRow(long arg_customid)
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public void DeleRowList(long arg_feeid)
         {
-            string sql;
             string v_sql1 = "delete from Otherfee_d where OtherfeeId = " + arg_feeid.ToString() + " and OtherfeeId in (select OtherfeeId from Otherfee_m where Status = '1')";
             string v_sql2 = "delete from Otherfee_m where OtherfeeId = " + arg_feeid.ToString() + " and Status = '1'";
-            sql = v_sql1 + ";" + v_sql2;
-            Op.ExecuteSql(sql);
+            Op.ExecuteSql(v_sql1 + ";" + v_sql2);
         }
 
         /// <summary>
@@ -136,13 +132,12 @@ public void DeleRowList(long arg_feeid)
 public int SaveData(DataSet arg_set)
         {
             int result = 0;
-            string v_result = "";
             string v_flag = arg_set.Tables[0].Rows[0]["Bill_No"] != DBNull.Value ? arg_set.Tables[0].Rows[0]["Bill_No"].ToString() : "";
             if (v_flag == "")
             {
                 arg_set.Tables[0].Rows[0]["Bill_No"] = Op.GetBillNo("OT");
             }
-            v_result = Op.Save(arg_set.Tables[0], "Otherfee_m", "OtherfeeID");
+            string v_result = Op.Save(arg_set.Tables[0], "Otherfee_m", "OtherfeeID");
             v_result += Op.Save(arg_set.Tables[1], "Otherfee_d", "SubTableId");           
             if (v_result.Length > 0)
             {
@@ -153,10 +148,8 @@ public int SaveData(DataSet arg_set)
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public int  Ifexist(string arg_Otherfee_no)
         {
-            int result = 0;
             string sql = "select count(*) from Otherfee_m where Bill_No = '" + (arg_Otherfee_no ?? "").Replace("'", "''") + "'";
-            result = int.Parse(Op.ReturnDataTable(sql).Rows[0][0].ToString());
-            return result;
+            return int.Parse(Op.ReturnDataTable(sql).Rows[0][0].ToString());
 
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

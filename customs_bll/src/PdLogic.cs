@@ -139,11 +139,9 @@ public DataSet RetrieveRow(long arg_customid)
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 public void DeleRowList(long arg_tableid)
         {
-            string sql1;
-            string v_sql2 = "delete from Pd_d where TableID = " + arg_tableid.ToString();
+            string sql = "delete from Pd_d where TableID = " + arg_tableid.ToString();
 
-            sql1 = v_sql2;
-            op.ExecuteSql(sql1);
+            op.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -154,8 +152,7 @@ public void DeleRowList(long arg_tableid)
 public int SaveData(DataSet arg_set)
         {
             int result = 0;
-            string v_result = "";
-            v_result = op.Save(arg_set.Tables[0], "Pd_m", "TableID");
+            string v_result = op.Save(arg_set.Tables[0], "Pd_m", "TableID");
             if (v_result.Length > 0)
             {
                 result = op.ExcStr(v_result);
