@@ -35,9 +35,9 @@ namespace MyControls
         {
             try
             {
-                DirectoryInfo CatchFile = new DirectoryInfo(FilePath);
+                DirectoryInfo MyDirectory = new DirectoryInfo(FilePath);
                 // WriteXml needs the UsrSetting folder to exist first.
-                if (!CatchFile.Exists) { CatchFile.Create(); }
+                if (!MyDirectory.Exists) { MyDirectory.Create(); }
                 // The schema is written with the data so ReadXml restores the column types and
                 // Order sorts as a number, not as text.
                 Mytable.WriteXml(FileName, XmlWriteMode.WriteSchema);

@@ -628,8 +628,7 @@ namespace MyControls
             // offered only for string fields.
             Operatetable.Columns.Add("ColType", Type.GetType("System.String"));
             {
-                DataRow dr = null;
-                dr = Operatetable.NewRow();
+                DataRow dr = Operatetable.NewRow();
                 Operatetable.Rows.Add(dr);
                 dr["OperateText"] = "等于";
                 dr["OperateName"] = "=";
